@@ -300,6 +300,8 @@ namespace SFNotepad
 		{
 			// The window is hidden first and its real size and place are restored while hidden. It
 			// is shown again only when StartupHide is off.
+			// It runs once: Mono raises Shown again each time the hidden window is shown.
+			this.Shown -= new System.EventHandler(this.Main_Shown);
 			SetWindow(2);
 			Size = rectTemp.Size;
 			Location = rectTemp.Location;
@@ -1323,7 +1325,8 @@ namespace SFNotepad
 					break; 
 				case WM_DESTROY: //销毁消息 
 					// This releases the hotkey registered at WM_CREATE, using the same id.
-					UnRegKey(this.Handle, KEY); 
+					// m.HWnd: under Mono, Handle is already released here and would create a new window.
+					UnRegKey(m.HWnd, KEY); 
 					break; 
 				case WM_HOTKEY: //热键消息 
 					//判断是否是自己注册的热键信息   
