@@ -10,8 +10,8 @@ test: build
 	mkdir -p tests/bin $(RUNKEY)
 	cp bin/SFNotepad.exe bin/libuser32.so bin/libuser32.dll.so src/App.config tests/bin/
 	cp src/App.config tests/bin/SFNotepad.Tests.exe.config
-	mcs -nologo -out:tests/bin/SFNotepad.Tests.exe -r:tests/bin/SFNotepad.exe -r:System.Windows.Forms -r:System.Drawing -r:System.Xml $(NUNIT) tests/*.cs
-	cd tests/bin && xvfb-run -a mono SFNotepad.Tests.exe
+	mcs -nologo -debug -out:tests/bin/SFNotepad.Tests.exe -r:tests/bin/SFNotepad.exe -r:System.Windows.Forms -r:System.Drawing -r:System.Xml $(NUNIT) tests/*.cs
+	cd tests/bin && xvfb-run -a mono --debug SFNotepad.Tests.exe
 
 run: build
 	mkdir -p $(RUNKEY)

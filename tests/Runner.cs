@@ -46,6 +46,8 @@ public class MainFixture
 	[TearDown]
 	public void Dispose()
 	{
+		// Under Mono, forms that Main owns outlive it.
+		foreach(Form f in new System.Collections.ArrayList(Application.OpenForms)) f.Dispose();
 		if(main != null) main.Dispose();
 		main = null;
 	}
@@ -81,6 +83,13 @@ public class MainFixture
 	{
 		object o = Get<object>(owner, item);
 		if(o is Button) ((Button)o).PerformClick(); else ((ToolStripItem)o).PerformClick();
+		Application.DoEvents();
+	}
+	/// <summary>A key pressed in form: a menu shortcut, else the form's dialog key handling.</summary>
+	protected static void Key(Form form, Keys keys)
+	{
+		if(!(bool)typeof(ToolStripManager).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Message.Create(form.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), keys }))
+			typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { keys });
 		Application.DoEvents();
 	}
 	/// <summary>A message box's text.</summary>

@@ -1,0 +1,75 @@
+using System;
+using System.Windows.Forms;
+using NUnit.Framework;
+
+[TestFixture]
+public class FinderTests : MainFixture
+{
+	Form finder;
+	TextBox box;
+
+	[SetUp]
+	public void StartWithText()
+	{
+		Start();
+		finder = Get<Form>(main, "finder");
+		box = Get<TextBox>(main, "txtBox");
+		box.Text = "abc x abc";
+		box.Select(0, 0);
+	}
+	void AssertSelected(int start)
+	{
+		Assert.AreEqual(start, box.SelectionStart);
+		Assert.AreEqual(3, box.SelectionLength);
+	}
+
+	[Test]
+	public void FindNextThenNotFoundThenFromStart()
+	{
+		Key(main, Keys.Control | Keys.F);
+		Assert.IsTrue(finder.Visible);
+		Get<TextBox>(finder, "txtFind").Text = "abc";
+		Button next = (Button)finder.AcceptButton;
+		next.PerformClick();
+		AssertSelected(0);
+		next.PerformClick();
+		AssertSelected(6);
+		string said = null;
+		When("提示", delegate(Form f) { said = Text(f); f.DialogResult = DialogResult.OK; });
+		next.PerformClick();
+		Assert.AreEqual("未查找到匹配结果!", said);
+		AssertSelected(6);
+		Click(finder, "btnFindFirst");
+		AssertSelected(0);
+	}
+
+	[Test]
+	public void F3OpensFinderUntilSomethingIsSearched()
+	{
+		Key(main, Keys.F3);
+		Assert.IsTrue(finder.Visible);
+		box.Select(0, 3);
+		finder.Close();
+		Key(main, Keys.F3);
+		Assert.IsFalse(finder.Visible);
+		AssertSelected(6);
+	}
+
+	[Test]
+	public void ClosedFinderOpensAgainAndExitGoesThroughIt()
+	{
+		Key(main, Keys.Control | Keys.F);
+		Key(finder, Keys.Escape);
+		Assert.IsFalse(finder.Visible);
+		Assert.IsFalse(finder.IsDisposed);
+		Key(main, Keys.Control | Keys.F);
+		Assert.IsTrue(finder.Visible);
+		finder.Close();
+		Key(main, Keys.Control | Keys.F);
+		Get<TextBox>(finder, "txtFind").Text = "x";
+		Click(finder, "btnFindNext");
+		Assert.AreEqual(4, box.SelectionStart);
+		Exit();
+		Assert.IsTrue(main.IsDisposed);
+	}
+}
