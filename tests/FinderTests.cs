@@ -34,10 +34,7 @@ public class FinderTests : MainFixture
 		AssertSelected(0);
 		next.PerformClick();
 		AssertSelected(6);
-		string said = null;
-		When("提示", delegate(Form f) { said = Text(f); f.DialogResult = DialogResult.OK; });
-		next.PerformClick();
-		Assert.AreEqual("未查找到匹配结果!", said);
+		Assert.AreEqual("未查找到匹配结果!", Answered("提示", DialogResult.OK, next.PerformClick));
 		AssertSelected(6);
 		Click(finder, "btnFindFirst");
 		AssertSelected(0);

@@ -72,8 +72,16 @@ public class MainFixture
 	/// <summary>退出, answered 是.</summary>
 	protected void Exit()
 	{
-		When("询问", delegate(Form f) { f.DialogResult = DialogResult.Yes; });
-		Click(main, "menuExit");
+		Answered("询问", DialogResult.Yes, delegate { Click(main, "menuExit"); });
+	}
+	/// <summary>Runs action, answering the message box titled title that it opens; its text, or null when none opened.</summary>
+	protected static string Answered(string title, DialogResult answer, Action action)
+	{
+		string said = null;
+		Timer timer = When(title, delegate(Form box) { said = Text(box); box.DialogResult = answer; });
+		action();
+		timer.Dispose();
+		return said;
 	}
 	protected static T Get<T>(object owner, string field)
 	{
@@ -98,7 +106,7 @@ public class MainFixture
 		return Get<string>(box, "msgbox_text");
 	}
 	/// <summary>Answers the next visible window titled title with answer, once it is open.</summary>
-	protected static void When(string title, Action<Form> answer)
+	protected static Timer When(string title, Action<Form> answer)
 	{
 		Timer timer = new Timer();
 		timer.Interval = 100;
@@ -111,5 +119,6 @@ public class MainFixture
 			answer(found);
 		};
 		timer.Start();
+		return timer;
 	}
 }

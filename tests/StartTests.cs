@@ -18,5 +18,6 @@ public class StartTests : MainFixture
 		Assert.AreEqual(1, tabs.SelectedIndex);
 		Assert.AreEqual("工作内容", Get<TextBox>(main, "txtBox").Text);
 		StringAssert.Contains("(当前热键: ALT + X)", main.Text);
+		Assert.IsFalse(File.Exists(Path.Combine(Dir, "AppLog.log")), "every setting parses");
 	}
 }
