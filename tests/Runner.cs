@@ -17,10 +17,9 @@ public static class Runner
 	public static int Main()
 	{
 		int rc = NUnit.ConsoleRunner.Runner.Main(new string[] { Assembly.GetExecutingAssembly().Location, "-domain=None", "-nologo" });
-		XmlElement res;
 		XmlDocument doc = new XmlDocument();
 		doc.Load("TestResult.xml");
-		res = doc.DocumentElement;
+		XmlElement res = doc.DocumentElement;
 		int total = int.Parse(res.GetAttribute("total")), bad = int.Parse(res.GetAttribute("errors")) + int.Parse(res.GetAttribute("failures"));
 		Console.WriteLine("{0} passed, {1} failed", total - bad, bad);
 		return rc;
