@@ -34,16 +34,35 @@ public class MainFixture
 {
 	protected static readonly string Dir = Application.StartupPath;
 	protected Main main;
+	Timer guard;
 
 	[SetUp]
 	public void Clean()
 	{
+		// A dialog that no test answers is cancelled once it stays open for two sweeps, so a
+		// failing test fails instead of hanging.
+		System.Collections.ArrayList seen = new System.Collections.ArrayList();
+		guard = new Timer();
+		guard.Interval = 3000;
+		guard.Tick += delegate
+		{
+			System.Collections.ArrayList open = new System.Collections.ArrayList();
+			foreach(Form f in Application.OpenForms) if(f.Modal) open.Add(f);
+			foreach(Form f in open) if(seen.Contains(f)) f.DialogResult = DialogResult.Cancel;
+			seen = open;
+		};
+		guard.Start();
 		foreach(string file in Directory.GetFiles(Dir, "*.txt")) File.Delete(file);
 		if(Directory.Exists(Path.Combine(Dir, "Backup"))) Directory.Delete(Path.Combine(Dir, "Backup"), true);
 		File.Delete(Path.Combine(Dir, "AppLog.log"));
 	}
 	[TearDown]
-	public void Dispose()
+	public void End()
+	{
+		guard.Dispose();
+		Dispose();
+	}
+	void Dispose()
 	{
 		// Under Mono, forms that Main owns outlive it.
 		foreach(Form f in new System.Collections.ArrayList(Application.OpenForms)) f.Dispose();
