@@ -375,6 +375,7 @@ namespace SFNotepad
 			try
 			{
 				string BakConfigPath = Globals.DocsBUDir + Process.GetCurrentProcess().MainModule.ModuleName + ".config";
+				if(!Directory.Exists(Globals.DocsBUDir)) Directory.CreateDirectory(Globals.DocsBUDir);
 				if(File.Exists(BakConfigPath))
 				{
 					if(XMsgBox.Question("配置备份文件已存在.是否需要覆盖?") == DialogResult.Yes)

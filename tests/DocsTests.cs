@@ -38,7 +38,7 @@ public class DocsTests : MainFixture
 		Assert.AreEqual("工作", Tabs.TabPages[1].Text);
 		Assert.AreEqual("工作", Get<ToolStripMenuItem>(main, "menuDocs").DropDownItems[1].Text);
 		Exit();
-		StringAssert.Contains("doc2=\"工作|0|0\"", File.ReadAllText(Application.ExecutablePath + ".config"));
+		StringAssert.Contains("doc2=\"工作|0|0\"", Config());
 	}
 
 	[Test]
@@ -93,7 +93,7 @@ public class DocsTests : MainFixture
 		Assert.IsTrue(openAfterRefusal);
 		Assert.AreEqual("热键将在下次启动时生效.", told);
 		Exit();
-		StringAssert.Contains("<HotKey value=\"CTRL,Q\" />", File.ReadAllText(Application.ExecutablePath + ".config"));
+		StringAssert.Contains("<HotKey value=\"CTRL,Q\" />", Config());
 		Restart();
 		StringAssert.Contains("(当前热键: CTRL + Q)", main.Text);
 	}

@@ -35,6 +35,8 @@ public class MainFixture
 	protected static readonly string Dir = Application.StartupPath;
 	protected Main main;
 	Timer guard;
+	/// <summary>Answering timers, stopped after each test so that none answers the next one.</summary>
+	static System.Collections.Generic.List<Timer> timers = new System.Collections.Generic.List<Timer>();
 
 	[SetUp]
 	public void Clean()
@@ -60,6 +62,8 @@ public class MainFixture
 	public void End()
 	{
 		guard.Dispose();
+		foreach(Timer timer in timers) timer.Dispose();
+		timers.Clear();
 		Dispose();
 	}
 	void Dispose()
@@ -103,7 +107,23 @@ public class MainFixture
 	}
 	protected static T Get<T>(object owner, string field)
 	{
-		return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		Type t = owner.GetType();
+		while(t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null) t = t.BaseType;
+		return (T)t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+	/// <summary>Calls a method that is not public, declared in owner's class or a base class.</summary>
+	protected static object Call(object owner, string method, params object[] args)
+	{
+		Type t = owner.GetType();
+		while(t.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+		object result = t.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).Invoke(owner, args);
+		Application.DoEvents();
+		return result;
+	}
+	/// <summary>The settings file as it is now.</summary>
+	protected static string Config()
+	{
+		return File.ReadAllText(Application.ExecutablePath + ".config");
 	}
 	protected static void Click(object owner, string item)
 	{
@@ -118,6 +138,31 @@ public class MainFixture
 			typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { keys });
 		Application.DoEvents();
 	}
+	/// <summary>Answers the message boxes titled title, one answer each in turn; their texts.</summary>
+	protected static System.Collections.Generic.List<string> Answering(string title, params DialogResult[] answers)
+	{
+		System.Collections.Generic.List<string> said = new System.Collections.Generic.List<string>();
+		Timer timer = new Timer();
+		timers.Add(timer);
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			foreach(Form f in new System.Collections.ArrayList(Application.OpenForms))
+				if(f.Visible && f.Text == title && f.DialogResult == DialogResult.None && said.Count < answers.Length)
+				{
+					said.Add(Text(f));
+					f.DialogResult = answers[said.Count - 1];
+				}
+			if(said.Count == answers.Length) timer.Dispose();
+		};
+		timer.Start();
+		return said;
+	}
+	/// <summary>Runs answer on the file, font or colour dialog titled title once it is open.</summary>
+	protected static void Dialog<T>(string title, Action<T> answer) where T : CommonDialog
+	{
+		When(title, delegate(Form f) { answer(Get<T>(f, "owner")); });
+	}
 	/// <summary>A message box's text.</summary>
 	protected static string Text(Form box)
 	{
@@ -127,6 +172,7 @@ public class MainFixture
 	protected static Timer When(string title, Action<Form> answer)
 	{
 		Timer timer = new Timer();
+		timers.Add(timer);
 		timer.Interval = 100;
 		timer.Tick += delegate
 		{
