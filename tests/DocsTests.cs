@@ -8,7 +8,6 @@ using SFNotepad;
 public class DocsTests : MainFixture
 {
 	const string TwoDocs = "<DocsNew doc1=\"默认文档|0|0\" doc2=\"工作|0|0\" />";
-	TabControl Tabs { get { return Get<TabControl>(main, "tabctrlCatalog"); } }
 
 	/// <summary>文档设置 (Ctrl+D), driven by act while it is open.</summary>
 	void Docs(Action<Form> act)
@@ -71,7 +70,7 @@ public class DocsTests : MainFixture
 		Assert.AreEqual("工作|0|1", Globals.AppCfg.DocsNew[1]);
 		Assert.AreEqual("不能操作当前文档.", Answered("提示", DialogResult.OK, delegate { Tabs.SelectedIndex = 1; Application.DoEvents(); }));
 		Assert.AreEqual(0, Tabs.SelectedIndex);
-		Assert.AreEqual("默认内容", Get<TextBox>(main, "txtBox").Text);
+		Assert.AreEqual("默认内容", Box.Text);
 	}
 
 	[Test]

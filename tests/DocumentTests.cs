@@ -9,8 +9,6 @@ using SFNotepad;
 public class DocumentTests : MainFixture
 {
 	const string ThreeDocs = "<DocsNew doc1=\"默认文档|0|0\" doc2=\"工作|0|0\" doc3=\"私人|0|1\" />";
-	TextBox Box { get { return Get<TextBox>(main, "txtBox"); } }
-	TabControl Tabs { get { return Get<TabControl>(main, "tabctrlCatalog"); } }
 	static string Doc(string name) { return Path.Combine(Dir, name + ".txt"); }
 	static string Backup(string name) { return Path.Combine(Dir, "Backup", name); }
 

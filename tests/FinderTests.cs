@@ -6,21 +6,19 @@ using NUnit.Framework;
 public class FinderTests : MainFixture
 {
 	Form finder;
-	TextBox box;
 
 	[SetUp]
 	public void StartWithText()
 	{
 		Start();
 		finder = Get<Form>(main, "finder");
-		box = Get<TextBox>(main, "txtBox");
-		box.Text = "abc x abc";
-		box.Select(0, 0);
+		Box.Text = "abc x abc";
+		Box.Select(0, 0);
 	}
 	void AssertSelected(int start)
 	{
-		Assert.AreEqual(start, box.SelectionStart);
-		Assert.AreEqual(3, box.SelectionLength);
+		Assert.AreEqual(start, Box.SelectionStart);
+		Assert.AreEqual(3, Box.SelectionLength);
 	}
 
 	[Test]
@@ -45,7 +43,7 @@ public class FinderTests : MainFixture
 	{
 		Key(main, Keys.F3);
 		Assert.IsTrue(finder.Visible);
-		box.Select(0, 3);
+		Box.Select(0, 3);
 		finder.Close();
 		Key(main, Keys.F3);
 		Assert.IsFalse(finder.Visible);
@@ -65,7 +63,7 @@ public class FinderTests : MainFixture
 		Key(main, Keys.Control | Keys.F);
 		Get<TextBox>(finder, "txtFind").Text = "x";
 		Click(finder, "btnFindNext");
-		Assert.AreEqual(4, box.SelectionStart);
+		Assert.AreEqual(4, Box.SelectionStart);
 		Exit();
 		Assert.IsTrue(main.IsDisposed);
 	}

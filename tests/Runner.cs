@@ -34,6 +34,8 @@ public class MainFixture
 {
 	protected static readonly string Dir = Application.StartupPath;
 	protected Main main;
+	protected TextBox Box { get { return Get<TextBox>(main, "txtBox"); } }
+	protected TabControl Tabs { get { return Get<TabControl>(main, "tabctrlCatalog"); } }
 	Timer guard;
 	/// <summary>Answering timers, stopped after each test so that none answers the next one.</summary>
 	static System.Collections.Generic.List<Timer> timers = new System.Collections.Generic.List<Timer>();

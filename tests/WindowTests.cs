@@ -9,7 +9,6 @@ using SFNotepad;
 [TestFixture]
 public class WindowTests : MainFixture
 {
-	TextBox Box { get { return Get<TextBox>(main, "txtBox"); } }
 	bool Checked(string item) { return Get<ToolStripMenuItem>(main, item).Checked; }
 	/// <summary>A WM_HOTKEY message with id, as Windows would post it to the window.</summary>
 	void HotKey(int id) { Call(main, "WndProc", Message.Create(main.Handle, 0x312, (IntPtr)id, IntPtr.Zero)); }
