@@ -58,7 +58,7 @@ public class DocumentTests : MainFixture
 		Click(main, "menuItemMemory");
 		Exit();
 		string config = Config();
-		foreach(string node in new[] { "<Rect x=\"100\" y=\"100\" width=\"520\" height=\"480\" />", "<DocsNew doc1=\"默认文档|0|0\" doc2=\"工作|0|0\" doc3=\"私人|0|1\" />",
+		foreach(string node in new[] { "<Rect x=\"100\" y=\"100\" width=\"680\" height=\"480\" />", "<DocsNew doc1=\"默认文档|0|0\" doc2=\"工作|0|0\" doc3=\"私人|0|1\" />",
 			"<StartupDoc value=\"1\" />", "<IsTop value=\"False\" />", "<Startup value=\"False\" />", "<StartupHide value=\"False\" />", "<Password value=\"\" />",
 			"<HotKey value=\"ALT,X\" />", "<Memory value=\"True\" />", "<Tran value=\"10\" />", "<Font value=\"", "<FontColor value=\"-16777216\" />", "<BackColor value=\"-1\" />", "<WordWrap value=\"False\" />" })
 			StringAssert.Contains(node, config);
