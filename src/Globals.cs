@@ -54,7 +54,7 @@ namespace SFNotepad
         {
             get
             {
-                return AppLog;
+                return AppCfg.LogFile;
             }
             set
             {

@@ -90,7 +90,7 @@ namespace SFNotepad
 		private const int VK_Z = 90;
 		/// <summary>
 		/// WM_VSCROLL，EM_LINESCROLL 值
-		/// msg = EM_LINESCROLL, wp = 1, lp = line to scroll (±) 
+		/// msg = EM_LINESCROLL, wp = 0, lp = line to scroll (±) 
 		/// msg = WM_VSCROLL, wp = SB_THUMBPOSITION, lp = 0
 		/// </summary>
 		public const int EM_LINESCROLL = 0x00B6;
@@ -635,9 +635,9 @@ namespace SFNotepad
 		/// </summary>
 		private void menuCtrlTran_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Any typed character outside '0' to '9' is replaced by '0'. MaxLength 2 keeps the
-			// value between 0 and 99.
-			if((e.KeyChar < 48 || e.KeyChar > 57))
+			// Any typed character outside '0' to '9', Backspace aside, is replaced by '0'. MaxLength 2
+			// keeps the value between 0 and 99.
+			if((e.KeyChar < 48 || e.KeyChar > 57) && e.KeyChar != (char)Keys.Back)
 			{
 				e.KeyChar = (char)48;
 			}
@@ -1118,7 +1118,7 @@ namespace SFNotepad
 			///<summary>
 			/// 上次中断处
 			///</summary>
-			SendMessage(txtCtrl.Handle, EM_LINESCROLL, 1, (int)sfContent[ctrlIdx].MarkPoint);
+			SendMessage(txtCtrl.Handle, EM_LINESCROLL, 0, (int)sfContent[ctrlIdx].MarkPoint);
 			///<summary>
 			/// 如果第一个文档是空,则输出默认内容
 			///</summary>

@@ -168,6 +168,7 @@ public class DocumentTests : MainFixture
 		Assert.AreEqual("备份失败!", Answered("警告", DialogResult.OK, delegate { Click(main, "menuItemBkDocs"); }));
 		Assert.AreEqual("甲", File.ReadAllText(Backup("甲.txt")));
 		StringAssert.Contains("备份失败!", File.ReadAllText(Path.Combine(Dir, "AppLog.log")));
+		Assert.AreEqual("AppLog.log", Globals.AppLog);
 	}
 
 	[Test]
