@@ -135,7 +135,7 @@ namespace SFNotepad
             for (int i = 0; i < AppCfg.DocsNew.Count; i++)
             {
                 String[] docs = AppCfg.DocsNew[i].Split(DocsSplit);
-                if (strDocName == docs[0])
+                if (strDocName == docs[DOCNAME])
                 {
                     AppCfg.DocsNew[i] = String.Format("{1}{0}{2}{0}{3}", DocsSplit, docs[DOCNAME], docs[DOCMARK], encrypt);
                     return true;
@@ -153,7 +153,7 @@ namespace SFNotepad
             for (int i = 0; i < AppCfg.DocsNew.Count; i++)
             {
                 String[] docs = AppCfg.DocsNew[i].Split(DocsSplit);
-                if (strDocName == docs[0])
+                if (strDocName == docs[DOCNAME])
                 {
                     // Entries stored with only a name and a label count as unprotected, so the
                     // flag is 0.

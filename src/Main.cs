@@ -97,8 +97,8 @@ namespace SFNotepad
 		public const int WM_VSCROLL = 0x0115;
 
 		private Rectangle rectTemp;
-		private int FUN_KEY = 0x1; 
-		private int KEY = 0x58;
+		private int FUN_KEY = MOD_ALT; 
+		private int KEY = VK_X;
 		private bool IsInit = true;
 		private bool IsChild = false;
 		/// <summary>
