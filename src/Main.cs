@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Drawing;
 using System.Xml;
-using System.Collections;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -716,11 +715,11 @@ namespace SFNotepad
 								string[] tools_val = tools.Value.Split('|'); 
 								if(tools_val.Length < 2)
 								{
-									((Hashtable)Globals.AppCfg.Tools).Add(tools_val[0],tools_val[0]);
+									Globals.AppCfg.Tools.Add(tools_val[0],tools_val[0]);
 								}
 								else
 								{
-									((Hashtable)Globals.AppCfg.Tools).Add(tools_val[0],tools_val[1]);
+									Globals.AppCfg.Tools.Add(tools_val[0],tools_val[1]);
 								}
 							}
 							break;
@@ -787,10 +786,10 @@ namespace SFNotepad
 			/// 当前窗口工具列表
 			///</summary>
 			menuTools.DropDownItems.Clear();
-			foreach(string key in ((Hashtable)Globals.AppCfg.Tools).Keys)
+			foreach(string key in Globals.AppCfg.Tools.Keys)
 			{
 				ToolStripLabel tsl = new ToolStripLabel(key,null,true,new EventHandler(menuItemToolsList_Click));
-				tsl.ToolTipText = ((Hashtable)Globals.AppCfg.Tools)[key].ToString();
+				tsl.ToolTipText = Globals.AppCfg.Tools[key].ToString();
 				menuTools.DropDownItems.Add(tsl);
 			}
 			///<summary>
@@ -1118,7 +1117,7 @@ namespace SFNotepad
 			///<summary>
 			/// 上次中断处
 			///</summary>
-			SendMessage(txtCtrl.Handle, EM_LINESCROLL, 0, (int)sfContent[ctrlIdx].MarkPoint);
+			SendMessage(txtCtrl.Handle, EM_LINESCROLL, 0, sfContent[ctrlIdx].MarkPoint);
 			///<summary>
 			/// 如果第一个文档是空,则输出默认内容
 			///</summary>
