@@ -334,7 +334,7 @@ namespace SFNotepad
 				XMsgBox.Info("不能操作当前文档.");
 				return;
 			}
-			tabctrlCatalog.SelectedIndex = GetDocIdx(tsm.Text);
+			tabctrlCatalog.SelectedIndex = idx;
 		}
 		/// <summary>
 		/// 导出当前文件
@@ -1017,17 +1017,15 @@ namespace SFNotepad
 				/// 初始化新的记忆本文档结构
 				///</summary>
 				sfContent	= new SFContent[Globals.AppCfg.DocsNew.Count];
-				string doc_title = string.Empty;
 				for(int i = 0; i < sfContent.Length ; i ++ )
 				{
 					// Each entry holds the title, mark point and lock flag at DOCNAME, DOCMARK and
 					// DOCPWD. Missing trailing fields leave MarkPoint and Encrypt at 0.
 					string[] doc = Globals.AppCfg.DocsNew[i].Split(Globals.DocsSplit);
-					doc_title	 = doc[Globals.DOCNAME];
 					///<summary>
 					/// 文档题目
 					///</summary>
-					sfContent[i].Title		= doc_title;
+					sfContent[i].Title		= doc[Globals.DOCNAME];
 					///<summary>
 					/// 文档路径
 					///</summary>
@@ -1284,16 +1282,7 @@ namespace SFNotepad
 		/// <param name="hotKey_id">标识</param>
 		private void RegKey(IntPtr hwnd,int hotKey_id,int fsModifiers,int vk)
 		{
-			bool result;
 			if(RegisterHotKey(hwnd, hotKey_id, fsModifiers, vk)==0)
-			{
-				result = false;
-			}
-			else
-			{
-				result = true;
-			}
-			if(!result)
 			{
 				XMsgBox.Warning("注册热键失败!");
 				// If the hotkey is not registered, hiding at startup is turned off. A hidden
