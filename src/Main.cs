@@ -517,15 +517,15 @@ namespace SFNotepad
 		/// </summary>
 		private void menuItemDateTime_Click(object sender, System.EventArgs e)
 		{
-			string temp, left, right;
-			int iStart, iLen;
-			temp = txtCtrl.Text;
+			string text, left, right;
+			int iStart, iEnd;
+			text = txtCtrl.Text;
 			iStart = txtCtrl.SelectionStart;
-			// iLen is the end of the selection, not its length. For "abcdef" with start 2 and
+			// The selection from iStart to iEnd is replaced. For "abcdef" with start 2 and
 			// length 2, "cd" is replaced and the result is "ab" + time + "ef".
-			iLen = txtCtrl.SelectionLength + txtCtrl.SelectionStart;
-			left = temp.Substring(0, iStart);
-			right = temp.Substring(iLen, temp.Length - iLen);
+			iEnd = txtCtrl.SelectionLength + txtCtrl.SelectionStart;
+			left = text.Substring(0, iStart);
+			right = text.Substring(iEnd, text.Length - iEnd);
 			txtCtrl.Text = left + System.DateTime.Now + right;
 			// This puts the caret just after the inserted time text.
 			txtCtrl.SelectionStart = iStart + System.DateTime.Now.ToString().Length;
@@ -667,10 +667,10 @@ namespace SFNotepad
 			string[] hot_key_sub;
 			try
 			{
-				XmlDocument xml_node = new XmlDocument();
-				xml_node.XmlResolver = null;
-				xml_node.Load(Application.ExecutablePath + ".config"); 
-				XmlNodeList xml_node_list = xml_node.SelectSingleNode("/configuration/SFNotepad.Settings").ChildNodes;
+				XmlDocument xml_doc = new XmlDocument();
+				xml_doc.XmlResolver = null;
+				xml_doc.Load(Application.ExecutablePath + ".config"); 
+				XmlNodeList xml_node_list = xml_doc.SelectSingleNode("/configuration/SFNotepad.Settings").ChildNodes;
 				// One try block covers all nodes, so the first bad value stops the parsing of the
 				// rest. The exception is logged and later settings keep their defaults.
 				foreach (XmlNode node in xml_node_list)
